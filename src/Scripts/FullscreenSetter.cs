@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class FullscreenSetter : MonoBehaviour
+{
+    void Start()
+    {
+        Screen.SetResolution(Camera.main.pixelWidth, Camera.main.pixelHeight, FullScreenMode.FullScreenWindow);
+    }
+}
