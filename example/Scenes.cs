@@ -83,6 +83,7 @@ public static class Scenes
                 EnableBasedOnSetting audioSetting = audio.AddComponent<EnableBasedOnSetting>();
                 audioSetting.pref = "settingAudioOn";
                 audioSetting.enableBasedOnSetting = Text("Audio Check", -2, -1, "X", audio).GetComponent<TextMeshProUGUI>();
+                audio.GetComponent<Button>().onClick.AddListener(audioSetting.ToggleSetting);
                 break;
             default:
                 Text("Title", 0, 0, scene.name);

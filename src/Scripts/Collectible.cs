@@ -99,7 +99,7 @@ public class Collectible : MonoBehaviour {
             }
 
             string chapterCollected = "ch" + chapter + "collectibles";
-            string current = PlayerPrefs.GetString(chapterCollected);
+            string current = PlayerPrefs.GetString(chapterCollected).PadRight(int.Parse(level), '0');
             string replace = ReplaceCharAtIndex(current, int.Parse(level) - 1, "1");
             if(current!= replace)
                 PlayerPrefs.SetInt("temporaryCollect", 1);
@@ -132,7 +132,7 @@ public class Collectible : MonoBehaviour {
 
                 string chapterCollected = "ch" + chapter + "collectibles";
 
-                string current = PlayerPrefs.GetString(chapterCollected);
+                string current = PlayerPrefs.GetString(chapterCollected).PadRight(int.Parse(level), '0');
 
                 PlayerPrefs.SetString(chapterCollected, ReplaceCharAtIndex(current, int.Parse(level) - 1, "0"));
                 print(string.Format("Set PlayerPref \"{0}\" to {1}", chapterCollected, PlayerPrefs.GetString(chapterCollected)));
@@ -167,7 +167,7 @@ public class Collectible : MonoBehaviour {
         }
 
         string chapterCollected = "ch" + chapter + "collectibles";
-        if(PlayerPrefs.GetString(chapterCollected)[int.Parse(level)-1].ToString() == "1")
+        if(PlayerPrefs.GetString(chapterCollected).PadRight(int.Parse(level), '0')[int.Parse(level)-1].ToString() == "1")
         {
             transform.Find("Collectible").GetComponent<SpriteRenderer>().sprite = collectedSprite;
             transform.Find("Particle 1").GetComponent<ParticleSystem>().Stop();

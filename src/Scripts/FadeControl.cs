@@ -18,6 +18,13 @@ public class FadeControl : MonoBehaviour
         if (SceneManager.GetSceneByBuildIndex(GetActiveSceneBuildIndexNotStatistics()).name[0] == 'L')
         {
             Cursor.visible = false;
+
+            // record the newest level reached, and its chapter, for Continue and the chapter buttons
+            if (GetActiveSceneBuildIndexNotStatistics() > SceneUtility.GetBuildIndexByScenePath(PlayerPrefs.GetString("currentLevel")))
+            {
+                PlayerPrefs.SetString("currentLevel", SceneManager.GetSceneByBuildIndex(GetActiveSceneBuildIndexNotStatistics()).name);
+                PlayerPrefs.SetInt("currentChapter", int.Parse(PlayerPrefs.GetString("currentLevel").Substring(6, 1)));
+            }
         }
         else
         {

@@ -78,7 +78,7 @@ public class ToggleBehavior : MonoBehaviour
         }
         else
         {
-            percentToEnd -= (1f / secondsToActivate) * Time.deltaTime;
+            percentToEnd -= (1f / secondsToDeactivate) * Time.deltaTime;
         }
     }
 

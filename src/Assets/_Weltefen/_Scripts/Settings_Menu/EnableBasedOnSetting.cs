@@ -9,6 +9,13 @@ public class EnableBasedOnSetting : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GetComponent<EnableBasedOnSetting>().enabled = PlayerPrefs.GetInt(pref) == 1 ? true : false;
+        ((Behaviour)enableBasedOnSetting).enabled = PlayerPrefs.GetInt(pref) == 1 ? true : false;
+    }
+
+    // switches the setting between on and off and shows the new state
+    public void ToggleSetting()
+    {
+        PlayerPrefs.SetInt(pref, PlayerPrefs.GetInt(pref) == 1 ? 0 : 1);
+        Start();
     }
 }
