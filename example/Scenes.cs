@@ -213,6 +213,7 @@ public static class Scenes
         follow.UpperLimit = 5;
         follow.ZOffset = -10;
         follow.smoothTime = 0.1f;
+        follow.maxSpeed = 200;
         follow.multiplier = 1.5f;
         follow.speed = 1;
         cameraObject.AddComponent<PostProcessVolume>();

@@ -119,6 +119,10 @@ public class LevelTests
         Place("Player", 45, 0.5f);
         Run(60);
         Assert.Equal(follow.RightLimit, At("Main Camera").x);
+        follow.maxSpeed = 1;
+        Place("Player", 0, 0.5f);
+        Run(1);
+        Assert.InRange(At("Main Camera").x, follow.RightLimit - Time.deltaTime, follow.RightLimit);
 
         Pulse pulse = Get<Pulse>("Main Camera");
         UnityEngine.Rendering.PostProcessing.PostProcessVolume volume = pulse.GetComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();

@@ -82,7 +82,7 @@ public class CameraFollow : MonoBehaviour
 
         Vector3 movementVelocity = rb.velocity;
 
-        transform.position = Vector3.SmoothDamp(transform.position, centre, ref movementVelocity, smoothTime, maxSpeed = Mathf.Infinity, Time.deltaTime);
+        transform.position = Vector3.SmoothDamp(transform.position, centre, ref movementVelocity, smoothTime, maxSpeed, Time.deltaTime);
 
         transform.position = new Vector3(Mathf.Clamp(transform.position.x + XOffset, LeftLimit, RightLimit), Mathf.Clamp(transform.position.y + YOffset, LowerLimit, UpperLimit), ZOffset);
     }

@@ -60,7 +60,7 @@ namespace UnityEngine
             Vector3 step = (currentVelocity + change * omega) * deltaTime;
             float decay = (float)Math.Exp(-omega * deltaTime);
             currentVelocity = (currentVelocity - step * omega) * decay;
-            return target + (change + step) * decay;
+            return current - change + (change + step) * decay;
         }
     }
 
