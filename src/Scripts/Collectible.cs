@@ -33,7 +33,7 @@ public class Collectible : MonoBehaviour {
 
 
         usefulMethods = new UsefulMethods();
-        sceneName = SceneManager.GetSceneByBuildIndex(usefulMethods.GASBINS()).name;
+        sceneName = SceneManager.GetSceneByBuildIndex(usefulMethods.GetActiveSceneBuildIndexNotStatistics()).name;
 
         HandleTemporary();
 
@@ -153,7 +153,7 @@ public class Collectible : MonoBehaviour {
 
     public void HandleVisibility()
     {
-        string sceneName = SceneManager.GetSceneByBuildIndex(usefulMethods.GASBINS()).name;
+        string sceneName = SceneManager.GetSceneByBuildIndex(usefulMethods.GetActiveSceneBuildIndexNotStatistics()).name;
 
         string chapter = sceneName.Substring(6, 1);
         string level;

@@ -22,7 +22,7 @@ public class UsefulMethods
     }
 
     // gets active scene build index not statistics manager scene
-    public int GASBINS()
+    public int GetActiveSceneBuildIndexNotStatistics()
     {
         for (int i = 0; i < SceneManager.sceneCount; i++)
         {
