@@ -39,54 +39,54 @@ public class MetalInteraction : MonoBehaviour
 
     public bool IsTouchingMetal()
     {
-        Vector2 extraBottomLeft = usefulMethods.GetCorner(collide, -1, 1);
-        Vector2 bottomLeft = usefulMethods.GetCorner(collide, -0.9f, 1);
-        Vector2 bottomCenter = usefulMethods.GetCorner(collide, 0, 1);
-        Vector2 bottomRight = usefulMethods.GetCorner(collide, 1, 1);
-        Vector2 extraBottomRight = usefulMethods.GetCorner(collide, 0.9f, 1);
+        Vector2 extraTopLeft = usefulMethods.GetCorner(collide, -1, 1);
+        Vector2 topLeft = usefulMethods.GetCorner(collide, -0.9f, 1);
+        Vector2 topCenter = usefulMethods.GetCorner(collide, 0, 1);
+        Vector2 topRight = usefulMethods.GetCorner(collide, 1, 1);
+        Vector2 extraTopRight = usefulMethods.GetCorner(collide, 0.9f, 1);
 
-        Vector2 extraTopLeft = usefulMethods.GetCorner(collide, -1, -1);
-        Vector2 topCenter = usefulMethods.GetCorner(collide, 0, -1);
-        Vector2 topRight = usefulMethods.GetCorner(collide, 1, -1);
+        Vector2 extraBottomLeft = usefulMethods.GetCorner(collide, -1, -1);
+        Vector2 bottomCenter = usefulMethods.GetCorner(collide, 0, -1);
+        Vector2 bottomRight = usefulMethods.GetCorner(collide, 1, -1);
 
         Vector2 middleLeft = usefulMethods.GetCorner(collide, -1, 0);
         Vector2 middleRight = usefulMethods.GetCorner(collide, 1, 0);
 
-        RaycastHit2D raycastCeilingLeft = Physics2D.Raycast(bottomLeft, Vector2.up, ceilingDistanceCheck, metal);
-        RaycastHit2D raycastCeilingCenter = Physics2D.Raycast(extraBottomRight, Vector2.up, ceilingDistanceCheck, metal);
+        RaycastHit2D raycastCeilingLeft = Physics2D.Raycast(topLeft, Vector2.up, ceilingDistanceCheck, metal);
+        RaycastHit2D raycastCeilingRight = Physics2D.Raycast(extraTopRight, Vector2.up, ceilingDistanceCheck, metal);
 
-        RaycastHit2D raycastRightBottom = Physics2D.Raycast(bottomRight, Vector2.right, metalDistanceCheck, metal);
-        RaycastHit2D raycastRightMiddle = Physics2D.Raycast(middleRight, Vector2.right, metalDistanceCheck, metal);
         RaycastHit2D raycastRightTop = Physics2D.Raycast(topRight, Vector2.right, metalDistanceCheck, metal);
+        RaycastHit2D raycastRightMiddle = Physics2D.Raycast(middleRight, Vector2.right, metalDistanceCheck, metal);
+        RaycastHit2D raycastRightBottom = Physics2D.Raycast(bottomRight, Vector2.right, metalDistanceCheck, metal);
 
-        RaycastHit2D raycastTopRight = Physics2D.Raycast(usefulMethods.GetCorner(collide, 0.5f, -1), Vector2.down, metalDistanceCheck, metal);
-        RaycastHit2D raycastTopLeft = Physics2D.Raycast(usefulMethods.GetCorner(collide, -0.5f, -1), Vector2.down, metalDistanceCheck, metal);
+        RaycastHit2D raycastBottomRight = Physics2D.Raycast(usefulMethods.GetCorner(collide, 0.5f, -1), Vector2.down, metalDistanceCheck, metal);
+        RaycastHit2D raycastBottomLeft = Physics2D.Raycast(usefulMethods.GetCorner(collide, -0.5f, -1), Vector2.down, metalDistanceCheck, metal);
         
-        RaycastHit2D raycastLeftBottom = Physics2D.Raycast(extraTopLeft, Vector2.left, metalDistanceCheck, metal);
+        RaycastHit2D raycastLeftBottom = Physics2D.Raycast(extraBottomLeft, Vector2.left, metalDistanceCheck, metal);
         RaycastHit2D raycastLeftMiddle = Physics2D.Raycast(middleLeft, Vector2.left, metalDistanceCheck, metal);
-        RaycastHit2D raycastLeftTop = Physics2D.Raycast(extraBottomLeft, Vector2.left, metalDistanceCheck, metal);
+        RaycastHit2D raycastLeftTop = Physics2D.Raycast(extraTopLeft, Vector2.left, metalDistanceCheck, metal);
 
-        RaycastHit2D raycastBottomCenter = Physics2D.Raycast(topCenter, Vector2.down, metalDistanceCheck, metal);
-        RaycastHit2D raycastCeilingRight = Physics2D.Raycast(bottomCenter, Vector2.up, ceilingDistanceCheck, metal);
+        RaycastHit2D raycastBottomCenter = Physics2D.Raycast(bottomCenter, Vector2.down, metalDistanceCheck, metal);
+        RaycastHit2D raycastCeilingCenter = Physics2D.Raycast(topCenter, Vector2.up, ceilingDistanceCheck, metal);
 
-        Debug.DrawRay(extraBottomLeft, Vector2.up * ceilingDistanceCheck, Color.red);
-        Debug.DrawRay(bottomRight, Vector2.up * ceilingDistanceCheck, Color.red);
+        Debug.DrawRay(extraTopLeft, Vector2.up * ceilingDistanceCheck, Color.red);
+        Debug.DrawRay(topRight, Vector2.up * ceilingDistanceCheck, Color.red);
 
-        Debug.DrawRay(bottomRight, Vector2.right * metalDistanceCheck);
-        Debug.DrawRay(middleRight, Vector2.right * metalDistanceCheck);
         Debug.DrawRay(topRight, Vector2.right * metalDistanceCheck);
+        Debug.DrawRay(middleRight, Vector2.right * metalDistanceCheck);
+        Debug.DrawRay(bottomRight, Vector2.right * metalDistanceCheck);
 
         Debug.DrawRay(usefulMethods.GetCorner(collide, -0.5f, -1), Vector2.down * metalDistanceCheck);
         Debug.DrawRay(usefulMethods.GetCorner(collide, 0.5f, -1), Vector2.down * metalDistanceCheck);
         
-        Debug.DrawRay(extraTopLeft, Vector2.left * metalDistanceCheck);
-        Debug.DrawRay(middleLeft, Vector2.left * metalDistanceCheck);
         Debug.DrawRay(extraBottomLeft, Vector2.left * metalDistanceCheck);
+        Debug.DrawRay(middleLeft, Vector2.left * metalDistanceCheck);
+        Debug.DrawRay(extraTopLeft, Vector2.left * metalDistanceCheck);
 
-        Debug.DrawRay(topCenter, Vector2.down * metalDistanceCheck);
-        Debug.DrawRay(bottomCenter, Vector2.up * ceilingDistanceCheck, Color.red);
+        Debug.DrawRay(bottomCenter, Vector2.down * metalDistanceCheck);
+        Debug.DrawRay(topCenter, Vector2.up * ceilingDistanceCheck, Color.red);
 
-        if (raycastCeilingLeft || raycastCeilingRight || raycastCeilingCenter)
+        if (raycastCeilingLeft || raycastCeilingCenter || raycastCeilingRight)
         {
             magnetizedToCeiling = true;
         }
@@ -96,7 +96,7 @@ public class MetalInteraction : MonoBehaviour
             magnetizedToCeiling = false;
         }
 
-        if (raycastCeilingLeft || raycastCeilingRight || raycastCeilingCenter || raycastRightBottom || raycastRightMiddle || raycastRightTop || raycastTopRight || raycastTopLeft || raycastLeftBottom || raycastLeftMiddle || raycastLeftTop || raycastBottomCenter)
+        if (raycastCeilingLeft || raycastCeilingCenter || raycastCeilingRight || raycastRightTop || raycastRightMiddle || raycastRightBottom || raycastBottomRight || raycastBottomLeft || raycastLeftBottom || raycastLeftMiddle || raycastLeftTop || raycastBottomCenter)
         {
             return true;
         }
