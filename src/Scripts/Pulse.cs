@@ -30,7 +30,6 @@ public class Pulse : MonoBehaviour
 
         rawSine = (Mathf.Sin(Time.time * pulseSpeed) / 2f) + 0.5f;
 
-        float lightbeam = ((rawSine) * (weightRange)) + weightOffset;
-        volume.weight = lightbeam;
+        volume.weight = (rawSine * weightRange) + weightOffset;
     }
 }

@@ -123,7 +123,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) => held.Contains(buttonName) && !heldLastFrame.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => GetButtonDown("key " + key);
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         internal static void EndFrame()
         {

@@ -204,7 +204,6 @@ public class PlayerMovement : MonoBehaviour
     void HorizontalMovement()
     {
         float horizontalMovement = Input.GetAxis(horizontalAxis);
-        float horizontalMovementRaw = Input.GetAxisRaw(horizontalAxis);
 
         // Horizontal movement:
         body.velocity = new Vector2(walkSpeed * horizontalMovement, body.velocity.y);
